@@ -77,6 +77,7 @@ namespace Launcher
                 tbMerge.Text = (string)Global.ReadMySetting("dest_mge");
                 tbEEE.Text = (string)Global.ReadMySetting("dest_eee");
                 tbWPN.Text = (string)Global.ReadMySetting("dest_wpn");
+                tbPPPoker.Text = (string)Global.ReadMySetting("tbPPPoker");
 
                 cbLog.Checked = Global.ReadMySetting("cbLog", false);
                 // use_php follows the checkbox here, and initDL sets it again before each

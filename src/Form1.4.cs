@@ -800,17 +800,17 @@ namespace Launcher
        
         private void button1_Click_1(object sender, EventArgs e)
         {
-            webBrowser1.Navigate("http://blog.gardebex.example/");
+            webBrowser2.Navigate("http://blog.gardebex.example/");
         }
 
         private void button2_Click(object sender, EventArgs e)
         {
-            webBrowser1.Document.Window.History.Back(1);
+            webBrowser2.Document.Window.History.Back(1);
         }
 
         private void button6_Click(object sender, EventArgs e)
         {
-            webBrowser1.Document.Window.History.Forward(1);
+            webBrowser2.Document.Window.History.Forward(1);
         }
 
         private void pictureBox2_Click(object sender, EventArgs e)

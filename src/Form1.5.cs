@@ -669,7 +669,7 @@ namespace Launcher
 
                 foreach (string dir in Directory.GetDirectories(pPath, pattern))
                 {
-                    List<string> paths = AutoImportFolder.PathExists(dir + pTail);
+                    List<string> paths = PathExists(dir + pTail);
                     if (paths != null)
                         pathsToWatch.AddRange(paths);
                 }
@@ -695,7 +695,7 @@ namespace Launcher
 
             string driver;
             string pfDir = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            driver = pfDir.Substring(0, 1);
+            driver = pfDir.Substring(0, Math.Min(1, pfDir.Length));
 
 
             List<string> stListPaths = new List<string>();

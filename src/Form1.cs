@@ -180,6 +180,13 @@ namespace Launcher
         }
 
         private int LiveTrackingLines;
+        public static string s_LocalFolder = "";
+        public static List<string> s_Logs = new List<string>();
+        public static List<string> s_LogsES = new List<string>();
+        public static List<string> s_TableIDs = new List<string>();
+        public static List<string> s_TableIDsES = new List<string>();
+        public static bool s_CheckLog = false;
+        public delegate void UpdateProgessCallback(int id, string file, double BytesRead, double TotalBytes);
         /// <summary>
         /// UTF-8 bytes are encoded, so non-ASCII text survives the round trip. An empty string
         /// gives an empty string; a null argument makes GetBytes throw.
@@ -244,7 +251,7 @@ namespace Launcher
         /// </summary>
         private bool unzip_ipn1 = true;
         private bool unzip_ipnReg = true;
-        private string pass = "PASSWORD_PLACEHOLDER";
+        private string pass = System.Configuration.ConfigurationManager.AppSettings["pass"];
         private bool unzip_ipnShw = true;
         private bool unzip_mic = true;
         private bool use_php = true;

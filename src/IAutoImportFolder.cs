@@ -1,0 +1,6 @@
+namespace Launcher
+{
+    public interface IAutoImportFolder
+    {
+    }
+}
