@@ -278,6 +278,7 @@ namespace Launcher
             this.button3.Text = "Browse...";
             this.button3.Click += new System.EventHandler(this.button3_Click);
             this.cbUnzipiPoker1.Text = "Unzip";
+            this.cbUnzipiPoker1.Checked = true;
             this.cbUnzipiPoker1.CheckedChanged += new System.EventHandler(this.cbUnzipiPoker1_CheckedChanged);
             this.flowLayoutPanel10.AutoSize = true;
             this.flowLayoutPanel10.Controls.AddRange(new Control[] { this.label17, this.tbStars, this.pbStars, this.cbUnzipNonCap, this.cbUnzipCap });
