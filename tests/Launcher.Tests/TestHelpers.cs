@@ -28,8 +28,9 @@ namespace Launcher.Tests
             // one (the test host's) makes System.Web install its own configuration system, which
             // hides App.config's appSettings. The program runs in the default domain; here the
             // client configuration system is put back once.
+            // Reading a setting first loads the client configuration system that is kept here.
+            ConfigurationManager.AppSettings.Get("pass");
             FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-            string pass = ConfigurationManager.AppSettings["pass"];
             object client = system.GetValue(null);
             try
             {
