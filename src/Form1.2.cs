@@ -317,6 +317,7 @@ namespace Launcher
                     RegistryUtilities l = new RegistryUtilities();
                     RegistryKey root = Registry.CurrentUser.CreateSubKey("Software\\");
                     l.RenameSubKey(root, "HHLoader", "LH");
+                    root.Close();
                 }
             }
             catch { }
@@ -475,7 +476,7 @@ namespace Launcher
                 // with a 50000 ms (50 s) timeout, and only its reply is passed through Decompress.
                 if (use_php)
                 {
-                    Stream str = wc.OpenRead(Base64Decode(pass) + "/today3.php?id=" + tbEmail.Text);
+                    Stream str = wc.OpenRead(Base64Decode(pass) + "/today3.php?id=" + Uri.EscapeDataString(tbEmail.Text));
                     vartoday = new StreamReader(str).ReadLine();
                     str.Close();
                 }
@@ -517,9 +518,9 @@ namespace Launcher
             }
             catch (Exception ex)
             {
-                // Any failure here, including a malformed SOAP reply, is swallowed, and the grid
-                // keeps its previous contents.
-                ex.ToString();
+                // Any failure here, including a malformed SOAP reply, is shown in the log lines,
+                // and the grid keeps its previous contents.
+                this.AddLine("Check failed: " + ex.Message + "\r\n");
             }
 
         }
@@ -741,7 +742,7 @@ namespace Launcher
                         {
                             Download file = (Download)dgvFiles.Rows[e.RowIndex].DataBoundItem;
                             WebClient wc = new WebClient();
-                            System.IO.Stream str = wc.OpenRead(Base64Decode(pass) + "/done.php?f=" + file.File + "&id=" + file.Mail);
+                            System.IO.Stream str = wc.OpenRead(Base64Decode(pass) + "/done.php?f=" + Uri.EscapeDataString(file.File) + "&id=" + Uri.EscapeDataString(file.Mail));
                             StreamReader sr = new StreamReader(str);
                             string vardone = sr.ReadLine();
                             sr.Close();

@@ -27,7 +27,7 @@ namespace Launcher
                 {
                     LiveTracking.Service1 service = new LiveTracking.Service1();
                     service.Timeout = 35000;
-                    string fileList = service.Tracking_FileList(tbEmail.Text, "YOUR_SERVICE_KEY");
+                    string fileList = service.Tracking_FileList((string)Invoke(new Func<string>(() => tbEmail.Text)), "YOUR_SERVICE_KEY");
                     fileList = Decompress(fileList);
                     string[] lines = fileList.Split('\r');
                     if (lines.Length != 0 && lines[0].Length > 10)
@@ -402,11 +402,13 @@ namespace Launcher
                                         else
                                         {
                                             AddLine("Download of " + dl.File + " cancelled...\r\n");
+                                            File.Delete(zipFile);
                                         }
                                     }
                                     else
                                     {
                                         AddLine("Download of " + dl.File + " failed: Download Limit Reached or File unavailable\r\n");
+                                        continue;
                                     }
                                 }
                                 else
@@ -430,6 +432,7 @@ namespace Launcher
                         }
                         catch (Exception ex)
                         {
+                            AddLine("Error: Details written to log.txt\r\n");
                             File.AppendAllText(Global.AppPath + "\\Log.txt", ex.ToString());
                         }
                     }
@@ -444,7 +447,7 @@ namespace Launcher
         private void SetDone(string file, string mail)
         {
             using (var webClient = new WebClient())
-            using (var stream = webClient.OpenRead(Base64Decode(pass) + "/done.php?f=" + file + "&id=" + mail))
+            using (var stream = webClient.OpenRead(Base64Decode(pass) + "/done.php?f=" + Uri.EscapeDataString(file) + "&id=" + Uri.EscapeDataString(mail)))
             using (var reader = new StreamReader(stream))
                 reader.ReadLine();
         }
@@ -567,6 +570,7 @@ namespace Launcher
                                     if (!skip)
                                     {
                                         //Decompress the File.
+                                        Directory.CreateDirectory(Path.GetDirectoryName(entryPath));
                                         using (FileStream streamWriter = File.Create(entryPath))
                                         {
                                             int size = 2048;

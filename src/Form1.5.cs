@@ -491,7 +491,7 @@ namespace Launcher
                                 pos1 = line.IndexOf("bltable");
                                 if (pos1 != -1)
                                 {
-                                    pos2 = line.IndexOf("}");
+                                    pos2 = line.IndexOf("}", pos1);
                                     if (pos2 != -1)
                                     {
                                         id = line.Substring(pos1, pos2 - pos1);
@@ -577,7 +577,7 @@ namespace Launcher
             {
                 try
                 {
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\" + applicationName);
+                    using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Uninstall\" + applicationName))
                     if (key != null)
                         val = key.GetValue("UninstallString").ToString();
                 }
@@ -589,7 +589,7 @@ namespace Launcher
 
                 try
                 {
-                    RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall\" + applicationName);
+                    using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall\" + applicationName))
                     if (key != null)
                         val = key.GetValue("UninstallString").ToString();
                 }

@@ -54,7 +54,7 @@ namespace Launcher.Tests
             foreach (string file in files)
             {
                 records.Add("0.5/1;8;2026-12-01;NLH;Cash;2026-12-02;" + file);
-                bytes[file] = Zip("CAP_" + file + ".txt", "HH_" + file + ".txt");
+                bytes[file] = Zip("CAP_" + file + ".txt", "HH_" + file + ".txt", "sub/CAP_" + file + ".txt");
             }
             server.AddPackage(mail, records.ToArray(), bytes);
             Form1 form = Ui.NewForm();
@@ -121,12 +121,30 @@ namespace Launcher.Tests
             WaitForWorker(form);
 
             Assert.True(File.Exists(Path.Combine(stars, "s1", "CAP_s1.zip.txt")));
+            Assert.True(File.Exists(Path.Combine(stars, "s1", "sub", "CAP_s1.zip.txt")));
             Assert.False(File.Exists(Path.Combine(stars, "s1", "HH_s1.zip.txt")));
             Assert.True(File.Exists(Path.Combine(archive, "s1.zip")));
             Assert.False(File.Exists(Path.Combine(stars, "s1.zip")));
             Assert.Empty(form.g_Dls);
             Assert.Equal("", Listed("down@mail.example"));
             Assert.Contains("Task completed...", Ui.Get<TextBox>(form, "tbProgress").Text);
+        }
+
+        [Fact]
+        public void CancelledDownloadLeavesNoPartialZip()
+        {
+            string stars = Ui.TempFolder();
+            Form1 form = Checked("cancel@mail.example", "c1.zip");
+            Ui.Get<MaskedTextBox>(form, "tbStars").Text = stars;
+
+            Ui.Click(Ui.Get<Button>(form, "pbDownload"));
+            // What pbStop's Yes does, before the worker's first block has been shown.
+            Ui.Get<BackgroundWorker>(form, "dlWorker").CancelAsync();
+            WaitForWorker(form);
+
+            Assert.Contains("Download of c1.zip cancelled...", Ui.Get<TextBox>(form, "tbProgress").Text);
+            Assert.False(File.Exists(Path.Combine(stars, "c1.zip")));
+            Assert.NotEqual("", Listed("cancel@mail.example"));
         }
 
         [Fact]
