@@ -696,7 +696,7 @@ namespace Launcher
 
         #region Stars
 
-        private void button1_Click(object sender, EventArgs e)
+        private void pbStars_Click(object sender, EventArgs e)
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 tbStars.Text = folderBrowserDialog1.SelectedPath;
@@ -735,39 +735,39 @@ namespace Launcher
             }
         }
 
-        private void pbCereus_Click(object sender, EventArgs e)
+        private void pbEEE_Click(object sender, EventArgs e)
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 tbEEE.Text = folderBrowserDialog1.SelectedPath;
         }
 
-        private void tbCereus_TextChanged(object sender, EventArgs e)
+        private void tbEEE_TextChanged(object sender, EventArgs e)
         {
             Global.WriteMySetting("dest_eee", tbEEE.Text);
         }
 
-        private void pbOngame_Click(object sender, EventArgs e)
+        private void pbGG_Click(object sender, EventArgs e)
         {
             if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 tbGG.Text = folderBrowserDialog1.SelectedPath;
         }
 
-        private void tbOngame_TextChanged(object sender, EventArgs e)
+        private void tbGG_TextChanged(object sender, EventArgs e)
         {
             Global.WriteMySetting("dest_ong", tbGG.Text);
         }
 
-        private void cbOngame_CheckedChanged(object sender, EventArgs e)
+        private void cbGG_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbGG", cbGG.Checked);
         }
 
-        private void cbDelCap_CheckedChanged(object sender, EventArgs e)
+        private void cbUnzipNonCap_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbDelCap", cbUnzipNonCap.Checked);
         }
 
-        private void cbDelNonCap_CheckedChanged(object sender, EventArgs e)
+        private void cbUnzipCap_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbDelNonCap", cbUnzipCap.Checked);
         }
@@ -802,7 +802,7 @@ namespace Launcher
        #endregion
 
        
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             webBrowser2.Navigate("http://blog.gardebex.example/");
         }

@@ -65,7 +65,7 @@ namespace Launcher
             }
         }
 
-        private void pbStarsFR_Click(object sender, EventArgs e)
+        private void pbStarsNJ_Click(object sender, EventArgs e)
         {
             if (this.folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
@@ -78,17 +78,17 @@ namespace Launcher
             Global.WriteMySetting("dest_stait", tbStarsIT.Text);
         }
 
-        private void tbStarsFR_TextChanged(object sender, EventArgs e)
+        private void tbStarsNJ_TextChanged(object sender, EventArgs e)
         {
             Global.WriteMySetting("dest_stafr", tbStarsNJ.Text);
         }
 
-        private void cbUnzipNonCapIT_CheckedChanged(object sender, EventArgs e)
+        private void cbStarsIT_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbStarsIT", cbStarsIT.Checked);
         }
 
-        private void cbUnzipNonCapFR_CheckedChanged(object sender, EventArgs e)
+        private void cbStarsNJ_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbStarsNJ", cbStarsNJ.Checked);
         }
@@ -106,7 +106,7 @@ namespace Launcher
             Global.WriteMySetting("dest_ses", tbStarsES.Text);
         }
 
-        private void cbUnzipNonCapES_CheckedChanged(object sender, EventArgs e)
+        private void cbStarsESFRPT_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbStarsESFRPT", cbStarsESFRPT.Checked);
         }
@@ -282,17 +282,17 @@ namespace Launcher
             this.OpenLink("http://www.handsite.example/member.php");
         }
 
-        private void tbZoom_TextChanged(object sender, EventArgs e)
+        private void tbStarsCA_TextChanged(object sender, EventArgs e)
         {
             Global.WriteMySetting("dest_zoom", tbStarsCA.Text);
         }
 
-        private void cbZoom_CheckedChanged(object sender, EventArgs e)
+        private void cbStarsCA_CheckedChanged(object sender, EventArgs e)
         {
             Global.WriteMyBoolSetting("cbStarsCA", cbStarsCA.Checked);
         }
 
-        private void button7_Click(object sender, EventArgs e)
+        private void pbStarsCA_Click(object sender, EventArgs e)
         {
             if (this.folderBrowserDialog1.ShowDialog() == DialogResult.OK)
             {
