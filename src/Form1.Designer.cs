@@ -149,7 +149,7 @@ namespace Launcher
             this.label3 = new Label();
             this.cmbxExportFormat = new ComboBox();
             this.cbUsePlayerNames = new CheckBox();
-            this.cbShowREsults = new CheckBox();
+            this.cbShowResults = new CheckBox();
             this.cbHideHero = new CheckBox();
             this.btnConvert = new Button();
             this.label2 = new Label();
@@ -476,15 +476,15 @@ namespace Launcher
             this.tbInput.ScrollBars = ScrollBars.Both;
             this.tableLayoutPanel18.AutoSize = true;
             this.tableLayoutPanel18.ColumnCount = 6;
-            this.tableLayoutPanel18.Controls.AddRange(new Control[] { this.label3, this.cmbxExportFormat, this.cbUsePlayerNames, this.cbShowREsults, this.cbHideHero, this.btnConvert });
+            this.tableLayoutPanel18.Controls.AddRange(new Control[] { this.label3, this.cmbxExportFormat, this.cbUsePlayerNames, this.cbShowResults, this.cbHideHero, this.btnConvert });
             this.label3.Text = "Forum:";
             this.cmbxExportFormat.DropDownStyle = ComboBoxStyle.DropDownList;
             this.cmbxExportFormat.Items.AddRange(new object[] { "2+2 Forums", "PocketFives", "CardRunners", "Facebook", "IntelliPoker", "BetThePot", "PartTimePoker", "PokerXFactor" });
             this.cmbxExportFormat.SelectedIndexChanged += new System.EventHandler(this.cmbxExportFormat_SelectedIndexChanged);
             this.cbUsePlayerNames.Text = "Real player names";
             this.cbUsePlayerNames.AutoSize = true;
-            this.cbShowREsults.Text = "Show results";
-            this.cbShowREsults.AutoSize = true;
+            this.cbShowResults.Text = "Show results";
+            this.cbShowResults.AutoSize = true;
             this.cbHideHero.Text = "Hide hero";
             this.cbHideHero.AutoSize = true;
             this.btnConvert.Text = "Convert";

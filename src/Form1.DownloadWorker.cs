@@ -283,13 +283,13 @@ namespace Launcher
                                 }
                                 else if (dl.Site == "262144")
                                 {
-                                    if (dest_stazzz.Length < 2)
+                                    if (dest_staca.Length < 2)
                                     {
                                         AddLine("Download cancelled... Set an existing destination folder for PokerStars.NJ in the preferences tab please.\r\n");
                                         return;
                                     }
-                                    structuredPath = dest_stazzz + "StarsCA\\" + dl.Struc + "\\" + dl.Stake.Replace("/", "-") + "\\" + dl.Type + "\\" + dl.Date + "\\";
-                                    zipFile = dest_stazzz + dl.File;
+                                    structuredPath = dest_staca + "StarsCA\\" + dl.Struc + "\\" + dl.Stake.Replace("/", "-") + "\\" + dl.Type + "\\" + dl.Date + "\\";
+                                    zipFile = dest_staca + dl.File;
                                     unzip = unzip_starsnj;
                                 }
                                 else if (dl.Site == "65536")
@@ -819,7 +819,7 @@ namespace Launcher
 
         private void pictureBox2_Click(object sender, EventArgs e)
         {
-            tt14.Show("The HHLoader will automatically search\nfor new hand histories every hour\nand download them\n(if there is any new hand histories available", this.pictureBox2);
+            ttAutoDownload.Show("The HHLoader will automatically search\nfor new hand histories every hour\nand download them\n(if there is any new hand histories available", this.pictureBox2);
         }
     }
 }

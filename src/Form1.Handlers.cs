@@ -118,7 +118,7 @@ namespace Launcher
             string convertedHand = "";
             ConvertSettings settings = new ConvertSettings();
             settings.UseRealPlayerNames = cbUsePlayerNames.Checked;
-            settings.ShowResults = cbShowREsults.Checked;
+            settings.ShowResults = cbShowResults.Checked;
             settings.HideHero = cbHideHero.Checked;
             
             if (input != "")
@@ -725,7 +725,7 @@ namespace Launcher
                     var sList = key.Value;
                     foreach (var item in sList)
                     {
-                        string recurstiveS = @", true";
+                        string recursiveSuffix = @", true";
                         string i = item.Clone().ToString();
                         if (i.EndsWith(@", true"))
                         {
@@ -734,15 +734,15 @@ namespace Launcher
                         else if (i.EndsWith(@", false"))
                         {
                             i = i.Substring(0, i.Length - 7);
-                            recurstiveS = @", false";
+                            recursiveSuffix = @", false";
                         }
                         List<string> listSub = PathExists(i);
                         if (listSub != null && 0 < listSub.Count)
                         {
                             foreach (var imppath in listSub)
                             {
-                                if (!paths.Contains(imppath + recurstiveS))
-                                    paths.Add(imppath + recurstiveS);
+                                if (!paths.Contains(imppath + recursiveSuffix))
+                                    paths.Add(imppath + recursiveSuffix);
                             }
                         }
                     }

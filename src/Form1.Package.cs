@@ -40,11 +40,11 @@ namespace Launcher
             notifyIcon1.ContextMenu = m_menu;
 
             // tooltips
-            tt14 = new ToolTip();
-            tt14.ToolTipTitle = "Auto-Download";
-            tt14.ReshowDelay = 10;
-            tt14.InitialDelay = 10;
-            tt14.ShowAlways = true;
+            ttAutoDownload = new ToolTip();
+            ttAutoDownload.ToolTipTitle = "Auto-Download";
+            ttAutoDownload.ReshowDelay = 10;
+            ttAutoDownload.InitialDelay = 10;
+            ttAutoDownload.ShowAlways = true;
 
             ttTracking = new ToolTip();
             ttTracking.ToolTipTitle = "Auto-Tracking";
@@ -391,7 +391,7 @@ namespace Launcher
         /// The result is newlines plus one, so an empty string counts as 1 line and "a\nb" counts
         /// as 2.
         /// </summary>
-        private static int Count4(string s)
+        private static int CountLines(string s)
         {
             int ret = 0;
             foreach (char c in s)
@@ -566,7 +566,7 @@ namespace Launcher
             dest_ipn = tbiPoker.Text;            
             dest_sta = tbStars.Text;
             dest_staes = tbStarsES.Text;
-            dest_stazzz = tbStarsCA.Text;
+            dest_staca = tbStarsCA.Text;
             dest_stait = tbStarsIT.Text;
             dest_stafr = tbStarsNJ.Text;
             dest_stapa = tbStarsPA.Text;
@@ -637,9 +637,9 @@ namespace Launcher
             {
                 dest_staes = dest_staes + "\\";
             }
-            if (!dest_stazzz.EndsWith("\\") && !dest_stazzz.EndsWith("/"))
+            if (!dest_staca.EndsWith("\\") && !dest_staca.EndsWith("/"))
             {
-                dest_stazzz = dest_stazzz + "\\";
+                dest_staca = dest_staca + "\\";
             }
             if (!dest_stait.EndsWith("\\") && !dest_stait.EndsWith("/"))
             {

@@ -231,7 +231,7 @@ namespace Launcher
                     return false;
                 }
                 // Sites 32768 and 134217728 use the same "StarsNJ" subfolder name as site 262144,
-                // but under dest_stafr instead of dest_stazzz.
+                // but under dest_stafr instead of dest_staca.
                 subdest = dest_stafr + "StarsNJ\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
                 txtPath = dest_stafr + @file;
                 unzip = unzip_starsesfrpt;
@@ -271,13 +271,13 @@ namespace Launcher
             }
             else if (site == "262144")
             {
-                if (dest_stazzz.Length < 2)
+                if (dest_staca.Length < 2)
                 {
                     AddLine("Download cancelled... Set an existing destination folder for PokerStars.NJ in the preferences tab please.\r\n");
                     return false;
                 }
-                subdest = dest_stazzz + "StarsNJ\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_stazzz + @file;
+                subdest = dest_staca + "StarsNJ\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
+                txtPath = dest_staca + @file;
                 unzip = unzip_starsnj;
             }
             else if (site == "65536")

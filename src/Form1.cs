@@ -101,7 +101,7 @@ namespace Launcher
         //
         //https://msdn.microsoft.com/en-us/library/ee330730.aspx#browser_emulation
         //
-        private void SetIE8KeyforWebBrowserControl(string appName)
+        private void SetIE11KeyforWebBrowserControl(string appName)
         {
             RegistryKey Regkey = null;
             try
@@ -212,7 +212,7 @@ namespace Launcher
         private bool copy = false;
         private bool delete = false;
         private bool subfolder = false;
-        private ToolTip tt14;
+        private ToolTip ttAutoDownload;
         private ToolTip ttTracking;
         private static int PercentProgress;
         private ObservableCollection<IAutoImportFolder> autoImportFolders;
@@ -287,7 +287,7 @@ namespace Launcher
         private string dest_sta = "";
         private string dest_pppoker = "";
         private string dest_staes = "";
-        private string dest_stazzz = "";
+        private string dest_staca = "";
         private string dest_stait = "";
         private string dest_stafr = "";
         private string dest_stapa = "";
@@ -336,7 +336,7 @@ namespace Launcher
         private Button btnConvert;
         private ComboBox cmbxExportFormat;
         private CheckBox cbHideHero;
-        private CheckBox cbShowREsults;
+        private CheckBox cbShowResults;
         private CheckBox cbUsePlayerNames;
         private GroupBox groupBox15;
         private TableLayoutPanel tableLayoutPanel19;

@@ -7,7 +7,7 @@ namespace Launcher
     {
         /// <summary>
         /// Lets the WebBrowser control of this exe use the IE 11 engine: the browser-emulation
-        /// value under HKCU, as SetIE8KeyforWebBrowserControl does under HKLM.
+        /// value under HKCU, as SetIE11KeyforWebBrowserControl does under HKLM.
         /// </summary>
         public static void FixBrowserVersion()
         {

@@ -79,7 +79,7 @@ namespace Launcher.Tests
             Ui.Get<ComboBox>(form, "cmbxExportFormat").SelectedIndex = format;
             Ui.Get<CheckBox>(form, "cbUsePlayerNames").Checked = true;
             Ui.Get<CheckBox>(form, "cbHideHero").Checked = hideHero;
-            Ui.Get<CheckBox>(form, "cbShowREsults").Checked = results;
+            Ui.Get<CheckBox>(form, "cbShowResults").Checked = results;
             using (Dialogs dialogs = new Dialogs())
             {
                 Ui.Click(Ui.Get<Button>(form, "btnConvert"));
