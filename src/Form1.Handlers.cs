@@ -189,7 +189,7 @@ namespace Launcher
 
                     if (convertedHand != "")
                     {
-                        tbOutput.Text = "Hand Conversion Powered by handsite.example\r\n" + convertedHand.ToString();
+                        tbOutput.Text = "Hand Conversion Powered by handsite.example\r\n" + convertedHand;
                     }
                 }
                 catch (Exception error)
@@ -248,12 +248,12 @@ namespace Launcher
 
         private void pictureBox1_MouseEnter(object sender, EventArgs e)
         {
-            this.pictureBox1.Image = (Image)Resources.headerBut2;
+            this.pictureBox1.Image = Resources.headerBut2;
         }
 
         private void pictureBox1_MouseLeave(object sender, EventArgs e)
         {
-            this.pictureBox1.Image = (Image)Resources.headerBut;
+            this.pictureBox1.Image = Resources.headerBut;
         }
 
         public void OpenLink(string sUrl)
@@ -437,7 +437,6 @@ namespace Launcher
                 if (File.Exists(item))
                 {
                     StreamReader sr = null;
-                    List<string> importedLines = new List<string>();
                     try
                     {
                         sr = new StreamReader(item);
@@ -478,7 +477,6 @@ namespace Launcher
                 if (File.Exists(item))
                 {
                     StreamReader sr = null;
-                    List<string> importedLines = new List<string>();
                     try
                     {
                         sr = new StreamReader(item);
@@ -693,9 +691,6 @@ namespace Launcher
 
             Dictionary<int, List<string>> pkList = new Dictionary<int, List<string>>();
 
-            string driver;
-            string pfDir = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-            driver = pfDir.Substring(0, Math.Min(1, pfDir.Length));
 
 
             List<string> stListPaths = new List<string>();
@@ -706,7 +701,6 @@ namespace Launcher
             stListPaths.Add(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\PokerStars*\TournSummary*, true");
 
             //if the path is not the default one
-            string defaultPS = string.Empty;
             string custPath = readIniValueForPokerSite("PokerStars", "PokerStars", "SaveMyHandsPath");
             if (!string.IsNullOrEmpty(custPath))
             {
@@ -726,7 +720,7 @@ namespace Launcher
                     foreach (var item in sList)
                     {
                         string recursiveSuffix = @", true";
-                        string i = item.Clone().ToString();
+                        string i = item;
                         if (i.EndsWith(@", true"))
                         {
                             i = i.Substring(0, i.Length - 6);

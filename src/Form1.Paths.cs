@@ -119,7 +119,7 @@ namespace Launcher
                 // C:\HH\Party\Cash\0.5-1\NLH\D\.
                 subdest = dest_pty + "Party\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
                 // The file path sits directly in the destination root, not in subdest.
-                txtPath = dest_pty + @file;
+                txtPath = dest_pty + file;
                 unzip = unzip_pty;
             }
             else if (site == "2")
@@ -130,7 +130,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_ftp + "CoinPoker\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_ftp + @file;
+                txtPath = dest_ftp + file;
                 // Unzip is on if any one of these settings is on.
                 unzip = unzip_ftp || unzip_capftp || unzip_shallowftp;
             }
@@ -142,7 +142,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_coinpoker + "CoinPoker\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_coinpoker + @file;
+                txtPath = dest_coinpoker + file;
                 unzip = unzip_cp;
             }
             else if (site == "4194304")
@@ -153,7 +153,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_coinpokerps + "CoinPokerPS\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_coinpokerps + @file;
+                txtPath = dest_coinpokerps + file;
                 unzip = unzip_cpps;
             }
             else if (site == "4")
@@ -165,7 +165,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_ipn + "iPoker\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_ipn + @file;
+                txtPath = dest_ipn + file;
                 unzip = unzip_ipn1 || unzip_ipn2;
             }
             else if (site == "8" || site == "16777216")
@@ -176,7 +176,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_sta + "Stars\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_sta + @file;
+                txtPath = dest_sta + file;
                 unzip = unzip_cap || unzip_noncap;
             }
             else if (site == "8192" || site == "33554432")
@@ -187,7 +187,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_eee + "888\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_eee + @file;
+                txtPath = dest_eee + file;
                 unzip = unzip_eee || unzip_eeepf;
             }
             else if (site == "32" || site == "16" || site == "1" || site == "64")
@@ -198,7 +198,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_ong + "GG\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_ong + @file;
+                txtPath = dest_ong + file;
                 unzip = unzip_gg;
             }
             else if (site == "131072")
@@ -209,7 +209,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_mge + "Merge\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_mge + @file;
+                txtPath = dest_mge + file;
                 unzip = unzip_winamax;
             }
             else if (site == "256" || site == "268435456")
@@ -220,7 +220,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_stait + "StarsIT\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_stait + @file;
+                txtPath = dest_stait + file;
                 unzip = unzip_starsit;
             }
             else if (site == "32768" || site == "134217728")
@@ -233,7 +233,7 @@ namespace Launcher
                 // Sites 32768 and 134217728 use the same "StarsNJ" subfolder name as site 262144,
                 // but under dest_stafr instead of dest_staca.
                 subdest = dest_stafr + "StarsNJ\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_stafr + @file;
+                txtPath = dest_stafr + file;
                 unzip = unzip_starsesfrpt;
             }
             else if (site == "1024")
@@ -244,7 +244,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_stapa + "StarsPA\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_stapa + @file;
+                txtPath = dest_stapa + file;
                 unzip = unzip_starspa;
             }
             else if (site == "2048")
@@ -255,7 +255,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_ongit + "OngameFR\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_ongit + @file;
+                txtPath = dest_ongit + file;
                 unzip = unzip_ongit;
             }
             else if (site == "4096" || site == "67108864")
@@ -266,7 +266,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_staes + "StarsESFRPT\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_staes + @file;
+                txtPath = dest_staes + file;
                 unzip = unzip_starsesfrpt;
             }
             else if (site == "262144")
@@ -277,7 +277,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_staca + "StarsNJ\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_staca + @file;
+                txtPath = dest_staca + file;
                 unzip = unzip_starsnj;
             }
             else if (site == "65536")
@@ -290,7 +290,7 @@ namespace Launcher
                 // This branch shares dest_ong and unzip_gg with the GG branch and differs only in
                 // the "Ongame" subfolder name.
                 subdest = dest_ong + "Ongame\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_ong + @file;
+                txtPath = dest_ong + file;
                 unzip = unzip_gg;
             }
             else if (site == "26214411111")
@@ -301,7 +301,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_mic + "StarsCA\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_mic + @file;
+                txtPath = dest_mic + file;
                 unzip = unzip_starsca;
             }
             else if (site == "524288")
@@ -314,7 +314,7 @@ namespace Launcher
                 // dest_pty and unzip_pty are shared by sites 1, 2097152, 524288 and 1048576. Only
                 // the subfolder name tells them apart.
                 subdest = dest_pty + "StarsIN\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_pty + @file;
+                txtPath = dest_pty + file;
                 unzip = unzip_pty;
             }
             else if (site == "1048576")
@@ -325,7 +325,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_pty + "PartyFR\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_pty + @file;
+                txtPath = dest_pty + file;
                 unzip = unzip_pty;
             }
             else if (site == "536870912")
@@ -336,7 +336,7 @@ namespace Launcher
                     return false;
                 }
                 subdest = dest_wpn + "WPN\\" + struc + "\\" + stake.Replace("/", "-") + "\\" + type + "\\" + date + "\\";
-                txtPath = dest_wpn + @file;
+                txtPath = dest_wpn + file;
                 unzip = unzip_wpn;
             }
             // A site code that matches no branch still reaches here and returns true, with txtPath
